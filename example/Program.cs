@@ -1,0 +1,13 @@
+/*
+ * Does the host's part and no more: chooses the game language from the first argument (zh-CN when
+ * none is given), creates the plug-in as the mod loader does, then sends it Awake and Start as the
+ * engine does. The output is the plug-in's log.
+ */
+using System.Reflection;
+using ItemRouletteChinese;
+using RoR2;
+
+Language.SetCurrentLanguage(args.Length > 0 ? args[0] : "zh-CN");
+var plugin = new Plugin();
+foreach (var message in new[] { "Awake", "Start" })
+    typeof(Plugin).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plugin, null);
