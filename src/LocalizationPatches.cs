@@ -40,9 +40,9 @@ namespace ItemRouletteChinese
             }
 
             // 1) 传入的英文文本：优先从 ZhDictionary 取中文
-            var get3 = AccessTools.Method(locType, "Get", new[] { typeof(string), typeof(string) });
-            if (get3 != null)
-                harmony.Patch(get3, prefix: new HarmonyMethod(typeof(LocalizationPatches), nameof(ReplaceEnglishPrefix)));
+            var get = AccessTools.Method(locType, "Get", new[] { typeof(string), typeof(string) });
+            if (get != null)
+                harmony.Patch(get, prefix: new HarmonyMethod(typeof(LocalizationPatches), nameof(ReplaceEnglishPrefix)));
             else
                 Plugin.Log.LogWarning("[ItemRoulette-ZH] 未找到 Localization.Get(string, string)。");
 
@@ -61,9 +61,9 @@ namespace ItemRouletteChinese
                 harmony.Patch(isRussian, postfix: new HarmonyMethod(typeof(LocalizationPatches), nameof(ForceEnglishPostfix)));
 
             // 3) 带默认值的 Get(string, string, string)：结果里残留的俄文走兜底翻译
-            var get3Default = AccessTools.Method(locType, "Get", new[] { typeof(string), typeof(string), typeof(string) });
-            if (get3Default != null)
-                harmony.Patch(get3Default, postfix: new HarmonyMethod(typeof(LocalizationPatches), nameof(LocalizationResultPostfix)));
+            var getWithDefault = AccessTools.Method(locType, "Get", new[] { typeof(string), typeof(string), typeof(string) });
+            if (getWithDefault != null)
+                harmony.Patch(getWithDefault, postfix: new HarmonyMethod(typeof(LocalizationPatches), nameof(LocalizationResultPostfix)));
 
             // 4) 通过 ServerEvents / NotificationManager 发出的消息：
             //    消息送出前把俄文替换成中文。
