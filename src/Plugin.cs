@@ -13,7 +13,7 @@ using RoR2;
 namespace ItemRouletteChinese
 {
     [BepInPlugin(PluginGuid, PluginName, PluginVersion)]
-    [BepInDependency("com.user.itemroulette")]
+    [BepInDependency(ItemRouletteGuid)]
     public sealed class Plugin : BaseUnityPlugin
     {
         public const string PluginGuid = "Cyrelio.ItemRoulette.Chinese";
